@@ -1,0 +1,79 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PanelSnapperHorizontal : MonoBehaviour {
+ 
+	public float AnimOpenDuration 	= 0.5f;
+	public float AnimCloseDuration 	= 0.5f;
+	
+	float defaultX;
+	RectTransform rect;
+	
+	float defaultOffsetMin;
+	
+	public ScrollRect m_ScrollRect;
+	
+	public bool open;
+	
+	public float Tolerance;
+	
+	// Use this for initialization
+	void Start () {
+		rect = GetComponent<RectTransform> ();
+		defaultX = transform.position.x;
+		defaultOffsetMin = rect.offsetMin.x;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// A touch or held mouse cancels the snap tween so dragging wins.
+		if (Input.touchCount > 0 || Input.GetMouseButton(0)) {
+			LeanTween.cancel(this.gameObject);
+		}
+	}
+
+	public void MoveToFront(){
+		UISidePanelSwitcher.Instance.MoveSidePanelInFront (this.transform.parent);
+	}
+
+	public void Snap(){
+
+		// Snaps only after release with no tween running; ScrollRect inertia is stopped first.
+		if(Input.touchCount == 0 && Input.GetMouseButton(0) == false && LeanTween.isTweening(this.gameObject) == false){
+			m_ScrollRect.StopMovement ();
+			// An open panel stays open below 0.2, a closed one stays closed from 0.8 up; anything
+			// between flips the state.
+			if(open){
+				if(m_ScrollRect.horizontalNormalizedPosition < 0.2f){
+					SetOpen ();
+					LeanTween.moveLocalX (gameObject, 300, AnimOpenDuration).setEase(LeanTweenType.easeOutBack);
+
+				}
+				else{
+					SetClose ();
+					LeanTween.moveLocalX(gameObject, -300, AnimCloseDuration).setEase(LeanTweenType.easeOutBack);
+				}
+			}
+			else
+			{
+				if(m_ScrollRect.horizontalNormalizedPosition < 0.8f){
+					SetOpen ();
+					LeanTween.moveLocalX (gameObject, 300, AnimOpenDuration).setEase(LeanTweenType.easeOutBack);
+					
+				}
+				else{
+					SetClose ();
+					LeanTween.moveLocalX(gameObject, -300, AnimCloseDuration).setEase(LeanTweenType.easeOutBack);
+				}
+			}
+		}
+	}
+
+	public void SetOpen(){
+		open = true;
+	}
+
+	public void SetClose(){
+		open = false;
+	}
+}
