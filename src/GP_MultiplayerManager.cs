@@ -105,6 +105,7 @@ public class GP_MultiplayerManager : MonoBehaviour
 	{
 		GooglePlayInvitationManager.ActionInvitationReceived += OnInvitationReceived;
 		GooglePlayInvitationManager.ActionInvitationAccepted += AcceptInvitation;
+		GooglePlayTBM.ActionMatchReceived += OnGotMatch;
 		GooglePlayInvitationManager.Instance.RegisterInvitationListener();
 	}
 
@@ -124,6 +125,8 @@ public class GP_MultiplayerManager : MonoBehaviour
 			{
 				GooglePlayTBM.Instance.FinishMatch(match.Id, match.Data);  
 			}
+			GameConstants.Instance.LOADED_GAME = true;
+			GameConstants.Instance.Local_Mode = false;
 			UILoading.Instance.LoadLevel("Gameplay");
 		} 
 		else 
@@ -301,6 +304,7 @@ public class GP_MultiplayerManager : MonoBehaviour
 			}
 			// LOADED_GAME is cleared here for a newly initiated match before loading gameplay.
 			GameConstants.Instance.LOADED_GAME = false;
+			GameConstants.Instance.Local_Mode = false;
 			UILoading.Instance.LoadLevel("Gameplay");
 		} 
 		else 

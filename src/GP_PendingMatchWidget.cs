@@ -83,6 +83,8 @@ public class GP_PendingMatchWidget : MonoBehaviour {
 		if (m_DisplayedMatch != null) {
 			// Hands the match to the gameplay scene through the manager before loading it.
 			GP_MultiplayerManager.Instance.CurrentTurnBasedMatch = m_DisplayedMatch;
+			GameConstants.Instance.LOADED_GAME = true;
+			GameConstants.Instance.Local_Mode = false;
 			
 			UILoading.Instance.LoadLevel("Gameplay");
 		}

@@ -39,6 +39,7 @@ public class UIControllerLobby : UIController {
 
 	public void ShowInvitationReceived(GP_Invite invite){
 		m_PanelInvitationReceived.DisplayInvitation(invite);
+		m_PanelInvitationReceived.ShowScreen();
 	}
 
 	public override void ShowUI(){

@@ -118,7 +118,7 @@ public class UIGameplayController : MonoBehaviour {
             Panel_Ready.HideScreenInstantly();
         }
 
-        Panel_Ready.ShowScreenInstantly();
+        Panel_Ready.ShowScreenInstantlyForP1();
     }
 
     public void ShowReadyScreenForP2()

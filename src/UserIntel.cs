@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using UnityEngine;
 
-public class UserIntel : Singleton<UserIntel>
+public class UserIntel : WPN_Singletone<UserIntel>
 {
 	const string Key_FirstSessionDateTime = "FirstSessionDateTime";
 	const string Key_NumberOfSessions = "NumberOfSessions";
