@@ -31,6 +31,14 @@ public class LocalGameTests
         Assert.Equal(Color.green, GameHost.FindVisible<UnityEngine.UI.Image>("Round 1/Player 1/Front/Face of card").color);
 
         host.Do("click Close", 1);
+        Assert.False(Play.Shown("Result Panel"));
+        host.Do("click Rematch", 3);
+        Assert.Equal("Give the phone to player 1", Play.Text("Give to P1"));
+        host.Do("key escape", 3);
+        host.Do("click Play Offline", 3);
+        host.PlayTurn();
+        host.Do("click Continue", 1);
+        host.PlayTurn();
         host.Do("click Menu", 3);
         Assert.Equal("Menu", Application.loadedLevelName);
         Assert.True(Play.Shown("Pre-Lobby/Login Panel/Connect"));

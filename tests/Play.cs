@@ -10,11 +10,26 @@ using Xunit;
 /// </summary>
 static class Play
 {
-    public static GameHost Start()
+    public static GameHost Start(string prefsFile = null)
     {
-        GameHost host = GameHost.Start(null);
+        GameHost host = GameHost.Start(prefsFile);
         host.Run(0.5f);
         return host;
+    }
+
+    public static void SignIn(this GameHost host, string account)
+    {
+        host.Do("account " + account);
+        host.Do("click Connect", 1.5f);
+    }
+
+    /// <summary>
+    /// Leaves the game for the lobby, then signs out.
+    /// </summary>
+    public static void LeaveAndSignOut(this GameHost host)
+    {
+        host.Do("key escape", 3);
+        host.Do("click Sign Out", 1.5f);
     }
 
     public static void Do(this GameHost host, string command, float seconds = 0.5f)
