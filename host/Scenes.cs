@@ -141,6 +141,10 @@ public static class Scenes
         Button("Restore Purchases", adButtons.transform, () => SEC_AdManager.Instance.IOS_RestorePurchases());
         Button("Review Ad", adButtons.transform, () => PromoManager.Instance.ShowInterstitialForReviewer());
 
+        Button_StartLocalGame startLocal = Add<Button_StartLocalGame>("Start Local Game");
+        startLocal.b = startLocal.gameObject.AddComponent<Button>();
+        startLocal.b.onClick.AddListener(startLocal.Action);
+
         Label("Console", null, string.Empty).gameObject.AddComponent<ConsoleDisplayer>();
     }
 

@@ -7,9 +7,7 @@ public class ExtrasTests
     public void TheExampleCounterMovesOnlyOnThePlayersTurnAndTravelsWithTheTurn()
     {
         GameHost host = Play.Start();
-        host.SignIn("bob");
-        host.Do("click Sign Out", 1.5f);
-        host.SignIn("alice");
+        host.SignInAfter("bob", "alice");
         host.Do("load Example");
         Assert.Contains("label \"-1\"", Engine.LastFrameGui);
         host.Do("gui PLAY");

@@ -13,9 +13,7 @@ public class OnlineTests
         Assert.True(Play.Shown("Pre-Lobby/Login Panel/Connect"));
         Assert.False(UIControllerLobby.Instance.gameObject.activeSelf);
 
-        host.SignIn("alice");
-        host.Do("click Sign Out", 1.5f);
-        host.SignIn("bob");
+        host.SignInAfter("alice", "bob");
         Assert.Equal("bob", Play.Text("Lobby Panel/Name"));
         Assert.Equal("bob's picture", GameHost.FindVisible<UnityEngine.UI.Image>("Lobby Panel/Picture").sprite.name);
         Assert.False(Play.Shown("Pre-Lobby/Login Panel"));
@@ -36,9 +34,7 @@ public class OnlineTests
     public void AnInvitedPlayerAcceptsIntoTheInvitersMatch()
     {
         GameHost host = Play.Start();
-        host.SignIn("bob");
-        host.Do("click Sign Out", 1.5f);
-        host.SignIn("alice");
+        host.SignInAfter("bob", "alice");
         host.Do("click Play with Friends", 3);
         host.PlayTurn();
         host.Do("key escape", 3);
@@ -59,9 +55,7 @@ public class OnlineTests
     public void TwoAccountsPlayAMatchToTheEndAndEachSeesTheirBanner()
     {
         GameHost host = Play.Start();
-        host.SignIn("bob");
-        host.Do("click Sign Out", 1.5f);
-        host.SignIn("alice");
+        host.SignInAfter("bob", "alice");
         host.Do("click Quick Match", 3);
         host.PlayTurn();
         Assert.True(Play.Shown("End Panel/Partial Online"));
@@ -95,9 +89,7 @@ public class OnlineTests
     public void AMatchAfterAnOfflineGameIsSentAndOpeningAStoredMatchLoadsIt()
     {
         GameHost host = Play.Start();
-        host.SignIn("alice");
-        host.Do("click Sign Out", 1.5f);
-        host.SignIn("bob");
+        host.SignInAfter("alice", "bob");
         host.Do("click Play Offline", 3);
         host.Do("key escape", 3);
         host.Do("click Quick Match", 3);

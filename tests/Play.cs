@@ -24,6 +24,16 @@ static class Play
     }
 
     /// <summary>
+    /// Signs the opponent in and out first, so that the server knows them.
+    /// </summary>
+    public static void SignInAfter(this GameHost host, string opponent, string account)
+    {
+        host.SignIn(opponent);
+        host.Do("click Sign Out", 1.5f);
+        host.SignIn(account);
+    }
+
+    /// <summary>
     /// Leaves the game for the lobby, then signs out.
     /// </summary>
     public static void LeaveAndSignOut(this GameHost host)
