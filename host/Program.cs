@@ -35,6 +35,10 @@ public static class Program
         double last = 0;
         while (!host.Quit)
         {
+            Thread.Sleep(15);
+            double now = clock.Elapsed.TotalSeconds;
+            host.Frame((float)Math.Min(now - last, 0.1));
+            last = now;
             string line;
             if (!host.Busy)
             {
@@ -48,10 +52,6 @@ public static class Program
                     break;
                 }
             }
-            Thread.Sleep(15);
-            double now = clock.Elapsed.TotalSeconds;
-            host.Frame((float)Math.Min(now - last, 0.1));
-            last = now;
         }
         PlayerPrefs.Save(prefsFile);
     }

@@ -84,6 +84,7 @@ public static class Scenes
         UIPanel help = Panel<UIPanel>("Help Panel", preLobby);
         Label("Rules", help, "A model card, then candidates one at a time: swipe right on the one that matches the model, left on the others. The faster, the more points.");
         Button("Close", help, () => preLobby.HidePanelOverlap(1));
+        help.gameObject.SetActive(false);
         preLobby.m_LoginPanel = login;
         preLobby.m_HelpPanel = help;
         preLobby.AllPanels.Add(login);
