@@ -215,7 +215,6 @@ namespace UnityEngine
 
         public static void Step(float deltaTime)
         {
-            Time.deltaTime = deltaTime;
             Time.time += deltaTime;
 
             foreach (Component c in ActiveComponents())

@@ -101,7 +101,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Space,
         Escape
     }
