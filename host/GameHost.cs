@@ -170,7 +170,7 @@ public class GameHost
         }
         catch (Exception e)
         {
-            Engine.Print("Exception: " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+            Engine.Report(e);
         }
     }
 

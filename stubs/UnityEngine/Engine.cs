@@ -208,7 +208,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Report(Exception e)
+        public static void Report(Exception e)
         {
             Print("Exception: " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
         }
