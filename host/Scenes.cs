@@ -57,7 +57,7 @@ public static class Scenes
 
     static void BuildMenu()
     {
-        Add<GameConstants>("GameConstants");
+        Add<GameConstants>("GameConstants").UnityAdsGameId_Android = "1234567";
         Add<GP_MultiplayerManager>("GP_MultiplayerManager");
         Add<GP_TBM_Util>("GP_TBM_Util");
         Add<UserIntel>("UserIntel");
@@ -216,8 +216,10 @@ public static class Scenes
     {
         BuildSoundManager();
         SymbolManager manager = Add<SymbolManager>("SymbolManager");
-        manager.Model = Card("Model", null, new Vector3(0, 500, 0));
-        manager.CurrentChoice = Card("Choice", null, new Vector3(0, -300, 0));
+        UIGameplayController ui = Add<UIGameplayController>("UI");
+        UIPanel gameplay = Panel<UIPanel>("Gameplay Panel", ui);
+        manager.Model = Card("Model", gameplay, new Vector3(0, 500, 0));
+        manager.CurrentChoice = Card("Choice", gameplay, new Vector3(0, -300, 0));
         manager.ModelSymbolAnimals.AddRange(manager.Model.transform.Find("Front").GetComponentsInChildren<SymbolAnimal>());
         manager.m_FlipSound = Clip("flip");
         manager.m_WooshSound = Clip("woosh");
@@ -227,17 +229,15 @@ public static class Scenes
         manager.WrongFeedbackSound = Clip("wrong");
         manager.m_AmbiantSound = manager.gameObject.AddComponent<AudioSource>();
         manager.m_AmbiantSound.clip = Clip("loop 1");
-        manager.RightFeedback = Label("Right Feedback", null, "RIGHT!").gameObject;
+        manager.RightFeedback = Label("Right Feedback", gameplay, "RIGHT!").gameObject;
         manager.RightFeedback.transform.localScale = Vector3.zero;
-        manager.WrongFeedback = Label("Wrong Feedback", null, "WRONG!").gameObject;
+        manager.WrongFeedback = Label("Wrong Feedback", gameplay, "WRONG!").gameObject;
         manager.WrongFeedback.transform.localScale = Vector3.zero;
-        manager.FeedbackParticle = Add<ParticleSystem>("Feedback Particles");
+        manager.FeedbackParticle = Add<ParticleSystem>("Feedback Particles", gameplay);
 
         ChoiceDragDropManager drag = manager.CurrentChoice.gameObject.AddComponent<ChoiceDragDropManager>();
         drag.TargetGameObject = manager.CurrentChoice.gameObject;
 
-        UIGameplayController ui = Add<UIGameplayController>("UI");
-        UIPanel gameplay = Panel<UIPanel>("Gameplay Panel", ui);
         Label("Current Score", gameplay, string.Empty).gameObject.AddComponent<CurrentScoreWidget>();
         Label("Total Score", gameplay, "0").gameObject.AddComponent<CurrentTotalScoreWidget>();
         drag.LEFT_INDICATOR = Label("Refuse Indicator", gameplay, "NO");
@@ -274,6 +274,7 @@ public static class Scenes
         end.GO_PartialLOCAL = Label("Partial Local", end, "Player 2's turn").gameObject;
         Button("Continue", end.GO_PartialLOCAL.transform, manager.ContinueLocalGame);
         end.GO_PartialONLINE = Label("Partial Online", end, "Your turn is sent to your opponent").gameObject;
+        Button("Menu", end.GO_PartialONLINE.transform, end.BackToMenu);
         end.GO_BUTTONS = Make("Buttons", end);
         Button("Rematch", end.GO_BUTTONS.transform, end.Rematch);
         Button("Menu", end.GO_BUTTONS.transform, end.BackToMenu);

@@ -70,7 +70,7 @@ public class SymbolManager : MonoBehaviour {
 
 		GameState state = new GameState();
 		//Multiplayer
-		if(GP_MultiplayerManager.Instance != null && GP_MultiplayerManager.Instance.CurrentTurnBasedMatch != null && GP_MultiplayerManager.Instance.CurrentTurnBasedMatch.Data != null){
+		if(GP_MultiplayerManager.Instance != null && GP_MultiplayerManager.Instance.CurrentTurnBasedMatch != null && GP_MultiplayerManager.Instance.CurrentTurnBasedMatch.Data != null && !LOCAL_MODE){
 			// Resuming an existing match: a completed one is acknowledged and goes straight to the
 			// end panel, otherwise the stored state is played.
 			if(GameConstants.Instance.LOADED_GAME){

@@ -55,7 +55,7 @@ public class UIPanelEndGame : UIPanel {
 	}
 	
 	/// <summary>
-	/// P1 is always the local signed-in player, P2 the turn-based opponent when a match exists,
+	/// P1 is always the local signed-in player, P2 the turn-based opponent in an online match,
 	/// otherwise generic labels.
 	/// </summary>
 	public void TryDisplayPlayerInformations(){
@@ -73,7 +73,7 @@ public class UIPanelEndGame : UIPanel {
 			m_P1Name.text = "PLAYER 1";
 		}
 
-		if(GP_MultiplayerManager.Instance != null && GP_MultiplayerManager.Instance.CurrentTurnBasedMatch != null){
+		if(GP_MultiplayerManager.Instance != null && GP_MultiplayerManager.Instance.CurrentTurnBasedMatch != null && !SymbolManager.Instance.LOCAL_MODE){
 			localPlayerTexture = null;
 			m_P2Name.text = GP_TBM_Util.GetOpponentName(GP_MultiplayerManager.Instance.CurrentTurnBasedMatch);
 			// The opponent picture arrives through a callback, so it can appear after the panel is
@@ -215,6 +215,10 @@ public class UIPanelEndGame : UIPanel {
 	private void DisplayScoreWithAnimation(){
 		targetScoreP1 = m_DisplayedResult.GetTotalScoreForP1();
 		targetScoreP2 = m_DisplayedResult.GetTotalScoreForP2();
+		if(!SymbolManager.Instance.LOCAL_MODE && GooglePlayManager.Instance.player.playerId.Equals(m_DisplayedResult.Player2Id)){
+			targetScoreP1 = m_DisplayedResult.GetTotalScoreForP2();
+			targetScoreP2 = m_DisplayedResult.GetTotalScoreForP1();
+		}
 
 		currentScoreP1 = 0;
 		currentScoreP2 = 0;

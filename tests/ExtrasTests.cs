@@ -44,9 +44,12 @@ public class ExtrasTests
         }
         Transform switcher = UISidePanelSwitcher.Instance.transform;
         Assert.Equal("Settings Holder", switcher.GetChild(switcher.childCount - 1).name);
-        host.Do("scroll Side Panel 0.9", 1);
+        host.Do("scroll Side Panel 0.5", 1);
         Assert.Equal("Side Holder", switcher.GetChild(switcher.childCount - 1).name);
-        Assert.Equal(-300, GameHost.FindVisible<PanelSnapperHorizontal>("Side Panel").transform.localPosition.x);
+        Transform side = GameHost.FindVisible<PanelSnapperHorizontal>("Side Panel").transform;
+        Assert.Equal(300, side.localPosition.x);
+        host.Do("scroll Side Panel 0.9", 1);
+        Assert.Equal(-300, side.localPosition.x);
 
         host.Execute("scroll Settings 0.5");
         Input.SetMouse(true, Vector3.zero);

@@ -10,6 +10,7 @@ public class LocalGameTests
         GameHost host = Play.Start();
         host.Do("click Play Offline", 3);
         Assert.Equal("Give the phone to player 1", Play.Text("Give to P1"));
+        host.Do("swipe right", 1);
 
         host.PlayTurn(2);
         Assert.True(Play.Shown("Partial Local"));

@@ -16,6 +16,7 @@ public class MenuTests
 
         host.Do("focus off");
         host.Do("focus on", 1.5f);
+        Assert.False(Play.Shown("Pre-Lobby/Help Panel"));
         Assert.True(Play.Shown("Pre-Lobby/Login Panel/Connect"));
         Assert.False(UIControllerLobby.Instance.gameObject.activeSelf);
     }

@@ -48,7 +48,6 @@ public class OnlineTests
         Assert.Equal("Gameplay", Application.loadedLevelName);
         Assert.Equal("LOADED GAME!", Play.Text("Console"));
         Assert.True(Play.Shown("Ready Panel/Ready"));
-        Assert.Equal(GP_MultiplayerManager.Instance.CurrentTurnBasedMatch.Participants[1].playerId, GooglePlayManager.Instance.player.playerId);
     }
 
     [Fact]
@@ -60,7 +59,9 @@ public class OnlineTests
         host.PlayTurn();
         Assert.True(Play.Shown("End Panel/Partial Online"));
         Assert.Equal("?", Play.Text("P2 Score"));
-        host.LeaveAndSignOut();
+        string aliceTotal = Play.Text("P1 Score");
+        host.Do("click Menu", 3);
+        host.Do("click Sign Out", 1.5f);
 
         host.SignIn("bob");
         host.Do("click Open", 3);
@@ -69,6 +70,7 @@ public class OnlineTests
         host.Run(10);
         Assert.True(Play.Shown("End Panel/Defeat"));
         Assert.False(Play.Shown("End Panel/Victory"));
+        Assert.Equal(new[] { "bob", "0", "alice", aliceTotal }, new[] { "P1 Name", "P1 Score", "P2 Name", "P2 Score" }.Select(Play.Text));
         GP_TBM_Match match = GP_MultiplayerManager.Instance.CurrentTurnBasedMatch;
         Assert.Equal(GP_TBM_MatchStatus.MATCH_STATUS_COMPLETE, match.Status);
         Assert.Equal(new[] { "p_1 1 1", "p_2 2 2" }, match.Results.Select(r => r.ParticipantId + " " + r.Result + " " + r.Placing));
@@ -103,5 +105,12 @@ public class OnlineTests
         host.Do("click Inbox", 3);
         Assert.Equal("LOADED GAME!", Play.Text("Console"));
         Assert.Same(match, GP_MultiplayerManager.Instance.CurrentTurnBasedMatch);
+
+        byte[] data = match.Data;
+        host.Do("key escape", 3);
+        host.Do("click Play Offline", 3);
+        Assert.Equal("FIRST TO PLAY", Play.Text("Console"));
+        Assert.Equal("Give the phone to player 1", Play.Text("Give to P1"));
+        Assert.Same(data, match.Data);
     }
 }

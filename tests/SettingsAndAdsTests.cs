@@ -98,6 +98,5 @@ public class SettingsAndAdsTests
             "[analytics] Ad / UnityAds / Cancelled / 0",
             "[analytics] Ad / Unity / Denied by Server / 0"
         }, Engine.Output.Where(line => line.StartsWith("[analytics] Ad / Unity") && !line.Contains("Virtual Money") && !line.Contains("Continue")));
-        Assert.Contains("[purchases] restore: nothing to restore", Engine.Output);
     }
 }

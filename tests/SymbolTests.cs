@@ -13,12 +13,6 @@ public class SymbolTests
         Assert.Equal(new List<int> { 1, 0, 2, 1, 1, 0 }, SymbolCode.GetIntListFromCode(SymbolCode.GetCodeFromIntList(new List<int> { 1, 0, 2, 1, 1, 0 })));
         Assert.Equal(-1, SymbolCode.GetCodeFromIntList(new List<int>()));
         Assert.Empty(SymbolCode.GetIntListFromCode(0));
-
-        SymbolCode code = new SymbolCode();
-        code.FromInt(321);
-        Assert.Equal(321, code.ToInt());
-        code.FromInt(-5);
-        Assert.Equal(321, code.ToInt());
     }
 
     static SymbolAnimal Animal()

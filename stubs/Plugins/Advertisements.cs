@@ -1,4 +1,4 @@
-// Stand-in for the Unity Ads plugin (an ad service): ready once initialised; Show prints the placement and reports a result.
+// Stand-in for the Unity Ads plugin (an ad service): ready once initialised with a game id; Show prints the placement and reports a result.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -26,7 +26,7 @@ namespace UnityEngine.Advertisements
 
         public static void Initialize(string gameId)
         {
-            s_Initialized = true;
+            s_Initialized = !string.IsNullOrEmpty(gameId);
         }
 
         public static bool IsReady()

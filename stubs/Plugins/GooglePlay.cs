@@ -63,6 +63,18 @@ public static class GooglePlayServer
     {
         return s_Matches.Find(m => m.Id == matchId);
     }
+
+    /// <summary>
+    /// A move from a participant who does not hold the turn is refused.
+    /// </summary>
+    internal static bool Refuses(GP_TBM_Match match)
+    {
+        GP_Participant me = Me(match);
+        if (me != null && me.id == match.PendingParticipantId)
+            return false;
+        Engine.Print("[google play] " + match.Id + ": refused, not the signed-in player's turn");
+        return true;
+    }
 }
 
 public class GooglePlayerTemplate
@@ -263,6 +275,8 @@ public class GooglePlayTBM : SA_Singleton<GooglePlayTBM>
     public void TakeTrun(string matchId, byte[] matchData, string pendingParticipantId)
     {
         GP_TBM_Match match = GooglePlayServer.Find(matchId);
+        if (GooglePlayServer.Refuses(match))
+            return;
         match.Data = matchData;
         match.PendingParticipantId = pendingParticipantId;
         GooglePlayServer.Touch(match);
@@ -280,6 +294,8 @@ public class GooglePlayTBM : SA_Singleton<GooglePlayTBM>
     public void FinishMatch(string matchId, byte[] matchData, GP_ParticipantResult[] results)
     {
         GP_TBM_Match match = GooglePlayServer.Find(matchId);
+        if (GooglePlayServer.Refuses(match))
+            return;
         match.Data = matchData;
         match.Results = results;
         match.Status = GP_TBM_MatchStatus.MATCH_STATUS_COMPLETE;
