@@ -27,6 +27,7 @@ public class GameHost
         Scenes.Register();
         Engine.LoadScene("Menu");
         WP8NativePreviewBackButton.Create();
+        Engine.SendToAll("OnApplicationFocus", true);
         return new GameHost();
     }
 

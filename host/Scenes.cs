@@ -217,6 +217,8 @@ public static class Scenes
         BuildSoundManager();
         SymbolManager manager = Add<SymbolManager>("SymbolManager");
         UIGameplayController ui = Add<UIGameplayController>("UI");
+        // A screen-space canvas sits at the centre of the screen.
+        ui.transform.position = new Vector3(Screen.width / 2, Screen.height / 2, 0);
         UIPanel gameplay = Panel<UIPanel>("Gameplay Panel", ui);
         manager.Model = Card("Model", gameplay, new Vector3(0, 500, 0));
         manager.CurrentChoice = Card("Choice", gameplay, new Vector3(0, -300, 0));

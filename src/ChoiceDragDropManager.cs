@@ -83,7 +83,7 @@ public class ChoiceDragDropManager : MonoBehaviour
 		if(touching)
 		{
 			offset = currentDragPosition - dragBeginPosition;
-			TargetGameObject.transform.localPosition = TargetGameObject.transform.position + new Vector3(offset.x, offset.y, 0);
+			TargetGameObject.transform.localPosition = m_InitialTargetPosition + new Vector3(offset.x, offset.y, 0);
 		}
 		else
 		{
@@ -102,7 +102,7 @@ public class ChoiceDragDropManager : MonoBehaviour
 		// drags snap back.
 		if(Mathf.Abs(TargetGameObject.transform.localPosition.x) > DistanceForValidation)
 		{
-			if(TargetGameObject.transform.position.x > 0)
+			if(TargetGameObject.transform.localPosition.x > 0)
 			{
 				ValidateCurrentChoiceWithAnimation();
 			}
@@ -143,10 +143,10 @@ public class ChoiceDragDropManager : MonoBehaviour
 	{
 		if(TargetGameObject != null)
 		{
-			TargetGameObject.transform.position = m_InitialTargetPosition;
+			TargetGameObject.transform.localPosition = m_InitialTargetPosition;
 		}
 		TargetGameObject = go;
-		m_InitialTargetPosition = go.transform.position;
+		m_InitialTargetPosition = go.transform.localPosition;
 	}
 	
 	void ValidateCurrentChoiceWithAnimation()
@@ -181,12 +181,11 @@ public class ChoiceDragDropManager : MonoBehaviour
 		touching = false;
 		if(byButton)
 		{
-			// Refusals are logged under the same "Validate Choice" action as validations.
-			GoogleAnalytics.Client.SendEventHit("Gameplay", "Validate Choice", "Button", 1, false);
+			GoogleAnalytics.Client.SendEventHit("Gameplay", "Refuse Choice", "Button", 1, false);
 		}
 		else
 		{
-			GoogleAnalytics.Client.SendEventHit("Gameplay", "Validate Choice", "Swipe", 1, false);
+			GoogleAnalytics.Client.SendEventHit("Gameplay", "Refuse Choice", "Swipe", 1, false);
 		}
 		LeanTween.moveLocal(TargetGameObject, m_InitialTargetPosition + new Vector3(-600f, 0, 0), 0.25f).setOnComplete(SymbolManager.Instance.RefuseCurrentChoice);
 		SoundManager.Instance.Play(SymbolManager.Instance.m_WooshSound);

@@ -150,6 +150,11 @@ public class GP_MultiplayerManager : MonoBehaviour
 	public void EndTurn(byte[] currentGameStateData)
 	{
 		GP_TBM_Match match = CurrentTurnBasedMatch;
+		if(match == null)
+		{
+			Debug.LogError("[GP_MultiplayerManager] No current match to end the turn of.");
+			return;
+		}
 		byte[] gameData = currentGameStateData;
 		// A null next player is passed when auto-match slots remain open or no other active
 		// participant is found.

@@ -76,6 +76,9 @@ public class GP_PendingMatchWidget : MonoBehaviour {
 		}
 		else{
 			tries ++;
+			if (tries <= 3) {
+				Invoke ("TryDisplayMatchInfos", 1f);
+			}
 		}
 	}
 	

@@ -66,7 +66,7 @@ public class GP_TBM_Util : MonoBehaviour {
 		
 		GooglePlayerTemplate gpPlayer = SA_Singleton<GooglePlayManager>.Instance.GetPlayerById(participant.playerId);
 		Texture2D tex = null;
-		if (gpPlayer.hasIconImage) {
+		if (gpPlayer != null && gpPlayer.hasIconImage) {
 			tex = gpPlayer.icon;
 		}
 		

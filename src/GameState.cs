@@ -242,9 +242,7 @@ public class GameState
 
         //Clean
         writer.Close();
-        // GetBuffer returns the stream's whole internal buffer, which can carry unused trailing
-        // bytes after the data.
-        byte[] ret = memory.GetBuffer();
+        byte[] ret = memory.ToArray();
         memory.Close();
 
         return ret;

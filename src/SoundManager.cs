@@ -72,16 +72,10 @@ public class SoundManager : MonoBehaviour {
         if (!UserConfig.SoundFX)
             return;
 
-        float _startingVolume = MenuSoundAudioSource.volume;
-        MenuSoundAudioSource.volume = volume;
-
         if (MenuSoundAudioSource != null && clip != null)
         {
-            MenuSoundAudioSource.PlayOneShot(clip);
+            MenuSoundAudioSource.PlayOneShot(clip, volume);
         }
-
-        // The source's previous volume is restored right after the clip starts.
-        MenuSoundAudioSource.volume = _startingVolume;
     }
 
 

@@ -46,7 +46,7 @@ public class SymbolManager : MonoBehaviour {
 
 	void Awake () {
 		Instance = this;
-		m_DefaultChoicePosition = CurrentChoice.transform.position;
+		m_DefaultChoicePosition = CurrentChoice.transform.localPosition;
 		// Cards always recentre horizontally on x=0 while keeping their scene height and depth.
 		m_DefaultChoicePosition.x = 0;
 	}

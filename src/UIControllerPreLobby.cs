@@ -30,14 +30,13 @@ public class UIControllerPreLobby : UIController {
 
 	public void LoginWithGoogle(){
 		GoogleAnalytics.Client.SendEventHit("Menu", "Click Connect With Google", "PreLobby");
-		// Subscribes on each tap, so repeated taps add the handler again and it can run more than
-		// once per result.
 		GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
 		GooglePlayConnection.Instance.Connect();
 	}
 
 	void ActionConnectionResultReceived (GooglePlayConnectionResult result)
 	{
+		GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
 		if (result.IsSuccess) {
 			Debug.Log ("Connected!");
 			// On success this controller fades out and the lobby takes over; on failure the

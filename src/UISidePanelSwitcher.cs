@@ -15,5 +15,6 @@ public class UISidePanelSwitcher : MonoBehaviour {
 		// Reparented as the last child, so it draws above earlier siblings; its world position is
 		// kept.
 		t.SetParent (this.transform);
+		t.SetAsLastSibling ();
 	}
 }

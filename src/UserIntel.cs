@@ -134,7 +134,6 @@ public class UserIntel : WPN_Singletone<UserIntel>
 		DontDestroyOnLoad(this);
 		DontDestroyOnLoad(this.gameObject);
 		RegisterFirstSessionTime();
-		StartSession();
 	}
 
 	/// <summary>

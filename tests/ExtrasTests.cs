@@ -12,6 +12,8 @@ public class ExtrasTests
         Assert.Contains("label \"-1\"", Engine.LastFrameGui);
         host.Do("gui PLAY");
         Assert.Equal("TURN ENDED", Play.Text("Console"));
+        host.Do("gui End Turn");
+        Assert.DoesNotContain(Engine.Output, line => line.StartsWith("Exception"));
 
         host.Do("load Menu", 1.5f);
         host.Do("click Quick Match", 3);

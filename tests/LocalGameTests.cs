@@ -35,6 +35,14 @@ public class LocalGameTests
         Assert.False(Play.Shown("Result Panel"));
         host.Do("click Rematch", 3);
         Assert.Equal("Give the phone to player 1", Play.Text("Give to P1"));
+        host.Do("click Ready", 1.5f);
+        Transform choice = SymbolManager.Instance.CurrentChoice.transform;
+        Assert.Equal(-300, choice.localPosition.y);
+        host.Execute("swipe right");
+        for (int frame = 0; frame < 4; frame++)
+            host.Frame(1f / 30);
+        Assert.Equal(360, choice.localPosition.x);
+        host.Run(1);
         host.Do("key escape", 3);
         host.Do("click Play Offline", 3);
         host.PlayTurn();

@@ -28,6 +28,10 @@ public class OnlineTests
         host.Do("click Sign Out", 1.5f);
         Assert.True(Play.Shown("Pre-Lobby/Login Panel/Connect"));
         Assert.False(UIControllerLobby.Instance.gameObject.activeSelf);
+
+        GP_TBM_Util.Instance.TryGetPicture(new GP_Participant { playerId = "not loaded yet" }, picture => { });
+        host.Run(4);
+        Assert.DoesNotContain(Engine.Output, line => line.StartsWith("Exception"));
     }
 
     [Fact]

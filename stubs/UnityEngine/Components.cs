@@ -17,6 +17,11 @@ namespace UnityEngine
             Engine.Print("[sound] " + oneShot.name);
         }
 
+        public void PlayOneShot(AudioClip oneShot, float volumeScale)
+        {
+            Engine.Print("[sound] " + oneShot.name + " at volume " + volumeScale);
+        }
+
         public void Play()
         {
             Engine.Print("[sound] " + (clip == null ? "nothing" : clip.name) + (loop ? " (loop)" : string.Empty));

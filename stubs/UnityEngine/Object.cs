@@ -218,11 +218,19 @@ namespace UnityEngine
 
         public void SetParent(Transform p)
         {
+            if (ReferenceEquals(p, m_Parent))
+                return;
             if (m_Parent != null)
                 m_Parent.m_Children.Remove(this);
             m_Parent = p;
             if (p != null)
                 p.m_Children.Add(this);
+        }
+
+        public void SetAsLastSibling()
+        {
+            m_Parent.m_Children.Remove(this);
+            m_Parent.m_Children.Add(this);
         }
 
         public Transform GetChild(int index)
